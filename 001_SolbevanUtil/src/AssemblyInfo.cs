@@ -24,3 +24,4 @@ using System.Runtime.InteropServices;
 
 [assembly: AssemblyVersion("2.6.11.7")]
 [assembly: System.Resources.NeutralResourcesLanguageAttribute("en-US")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Solbevan.Tests")]

@@ -404,9 +404,11 @@ namespace Solbevan.Util.DeviceLink {
 		/// Handles the connection event raised by the Server (root type) socket.
 		/// </summary>
 		private void Srv_ConnectionEstablished(object sender, EventArgs e) {
-		    // The accepted connection becomes Cl, so later sends go to it, and clearing ClClosed
-		    // makes Close raise Disconnected.
+		    // The accepted connection becomes Cl, so later sends go to it and what it receives is
+		    // passed on, and clearing ClClosed makes Close raise Disconnected.
 		    this.Cl = this.Srv.Client;
+		    this.Cl.ReceivedData += new ReceivedEventHandler(Cl_ReceivedData);
+		    this.Cl.Disconnected += new EventHandler(Cl_Disconnected);
 			this.ClClosed = false;
 			if (this.Connected != null) {
 			    this.Connected(this, EventArgs.Empty);
