@@ -41,6 +41,7 @@ namespace Solbevan.Virtual_RDS
 			// ItemList
 			// 
 			this.ItemList.AutoGenerateColumns = false;
+			this.ItemList.AllowUserToAddRows = false;
 			this.ItemList.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
 			this.ItemList.DataSource = this.ItemSource;
 			resources.ApplyResources(this.ItemList, "ItemList");

@@ -11,22 +11,6 @@ using Solbevan.Virtual_RDS.Properties;
 
 namespace Solbevan.Virtual_RDS
 {
-	internal interface IMainForm
-	{
-		ILogger Log {
-			get; set;
-		}
-		string TextToScroll {
-			set;
-		}
-		VirtualRdsSettings Setting {
-			get; set;
-		}
-		IRegEditor RegistryEd {
-			get; set;
-		}
-	}
-
 	public partial class MainForm : Form, IMainForm
 	{
 		// Thread safe delegates
@@ -293,7 +277,7 @@ namespace Solbevan.Virtual_RDS
 			{
 				try
 				{
-					registryEd.WriteRegistryForPsswrd(indexStr, Constants.DefaultPassword);
+					registryEd.WriteRegistryForPsswrd(indexStr, Constants.Default_Password);
 				}
 				catch(Exception excLc)
 				{

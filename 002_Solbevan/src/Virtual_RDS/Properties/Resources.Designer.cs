@@ -76,6 +76,44 @@ namespace Solbevan.Virtual_RDS.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to BRARITEC.
+        /// </summary>
+        internal static string BRARITEC_str {
+            get {
+                return ResourceManager.GetString("BRARITEC_str", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap BRARITEC_VirtualRDS {
+            get {
+                object obj = ResourceManager.GetObject("BRARITEC_VirtualRDS", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to NORSAVIA.
+        /// </summary>
+        internal static string NORSAVIA_str {
+            get {
+                return ResourceManager.GetString("NORSAVIA_str", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap NORSAVIA_VirtualRDS {
+            get {
+                object obj = ResourceManager.GetObject("NORSAVIA_VirtualRDS", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
         internal static System.Drawing.Bitmap browse_OFF_2 {
