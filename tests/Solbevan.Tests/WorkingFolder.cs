@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
@@ -20,9 +21,19 @@ namespace Solbevan.Tests {
         private readonly string previous = Directory.GetCurrentDirectory();
         public readonly string Path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "vrds-" + Guid.NewGuid().ToString("N"));
 
+        private readonly Dictionary<string, object> stored = new Dictionary<string, object>();
+
+        /// <summary>
+        /// The passwords already stored on this machine are put back when the tests end.
+        /// </summary>
         public WorkingFolder() {
             Directory.CreateDirectory(Path);
             Directory.SetCurrentDirectory(Path);
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(RegistryKey)) {
+                foreach (string name in key.GetValueNames()) {
+                    if (name.StartsWith("VRDS")) stored[name] = key.GetValue(name);
+                }
+            }
         }
 
         /// <summary>
@@ -44,7 +55,11 @@ namespace Solbevan.Tests {
 
         public void Dispose() {
             Directory.SetCurrentDirectory(previous);
+            Clear();
             Directory.Delete(Path, true);
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(RegistryKey)) {
+                foreach (KeyValuePair<string, object> value in stored) key.SetValue(value.Key, value.Value);
+            }
         }
     }
 
