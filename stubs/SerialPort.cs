@@ -147,13 +147,6 @@ namespace System.IO.Ports {
             this.output.Flush();
         }
 
-        protected override void Dispose(bool disposing) {
-            if (disposing) {
-                this.Close();
-            }
-            base.Dispose(disposing);
-        }
-
         private void Receive(object state) {
             FileStream stream = (FileStream)state;
             PollFd[] fds = { new PollFd() };
