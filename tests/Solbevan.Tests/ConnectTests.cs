@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
-using Solbevan.Util.Common;
 using Solbevan.Util.DeviceLink;
 using Solbevan.Virtual_RDS;
 using Solbevan.Virtual_RDS.Properties;
@@ -17,12 +16,6 @@ namespace Solbevan.Tests {
         public ConnectTests(WorkingFolder folder) {
             this.folder = folder;
             folder.Clear();
-        }
-
-        static void StorePassword(string name, string password) {
-            RegEditor editor = new RegEditor();
-            editor.KeyName = @"HKEY_LOCAL_MACHINE\" + WorkingFolder.RegistryKey;
-            editor.WriteRegistryForPsswrd(name, password);
         }
 
         [Fact]
@@ -96,8 +89,8 @@ namespace Solbevan.Tests {
                 s.SourceFiles[0].Path = folder.File("one.txt");
                 s.AddSourceFile("two", folder.File("two.txt"));
             });
-            StorePassword("VRDS1", "pass1");
-            StorePassword("VRDS2", "pass2");
+            MainFormTests.Registry().WriteRegistryForPsswrd("VRDS1", "pass1");
+            MainFormTests.Registry().WriteRegistryForPsswrd("VRDS2", "pass2");
             using (DeviceLine line = new DeviceLine(folder.Path)) {
                 Ui.Run(() => {
                     MainForm form = new MainForm();

@@ -17,10 +17,14 @@ namespace Solbevan.Tests {
             folder.Clear();
         }
 
-        internal static string Password(string name) {
+        internal static RegEditor Registry() {
             RegEditor editor = new RegEditor();
             editor.KeyName = @"HKEY_LOCAL_MACHINE\" + WorkingFolder.RegistryKey;
-            return editor.ReadRegistryForPsswrd(name);
+            return editor;
+        }
+
+        internal static string Password(string name) {
+            return Registry().ReadRegistryForPsswrd(name);
         }
 
         internal static void Click(LinkLabel link) {
