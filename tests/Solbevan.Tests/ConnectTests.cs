@@ -116,6 +116,55 @@ namespace Solbevan.Tests {
         }
 
         [Fact]
+        public void SatelliteDeviceWithNoStoredPasswordIsLoggedAndSkipped() {
+            File.WriteAllText(folder.File("one.txt"), "First station");
+            MainFormTests.WriteSettings(s => {
+                s.Satellite = true;
+                s.SourceFiles[0].Path = folder.File("one.txt");
+                s.AddSourceFile("two", folder.File("one.txt"));
+            });
+            using (DeviceLine line = new DeviceLine(folder.Path)) {
+                Ui.Run(() => {
+                    using (MainForm form = new MainForm()) {
+                        form.Show();
+                        // As CONFIG does after the start stored a password for RDS 1 alone.
+                        ((IMainForm)form).Setting.RDSs_to_send = 2;
+                        Ui.Find<Button>(form, "ConnectButt").PerformClick();
+                        line.Next();
+                        foreach (string e in new[] { "?????", "First st", "?????", "irst sta" }) {
+                            byte[] frame = line.Next();
+                            Assert.Equal(e, frame[1] == PassCode ? DeviceLine.Data(frame) : DeviceLine.Data(frame).Substring(3));
+                        }
+                        Ui.Find<Button>(form, "ConnectButt").PerformClick();
+                    }
+                });
+                string log = File.ReadAllText(Directory.GetFiles(folder.File("LOG"))[0]);
+                Assert.Contains(Resources.PasswordNotRead_msg, log);
+                Assert.Contains(Resources.ConnectionFail_msg, log);
+            }
+        }
+
+        [Fact]
+        public void SourceFileLostWhileSendingIsReportedAndDisconnects() {
+            using (DeviceLine line = new DeviceLine(folder.Path)) {
+                Ui.Run(() => {
+                    using (MainForm form = new MainForm()) {
+                        form.Show();
+                        ((IMainForm)form).Setting.Read_Interval = 0;
+                        ComboBox port = Ui.Find<ComboBox>(form, "SelComPort");
+                        Ui.Find<Button>(form, "ConnectButt").PerformClick();
+                        line.Next();
+                        line.Next();
+                        File.Delete(folder.File("rds.txt"));
+                        Ui.WhenShown<Form>(box => box.Invoke((MethodInvoker)box.Close));
+                        Assert.True(Ui.WaitFor(() => port.Enabled));
+                    }
+                });
+                Assert.Contains(Resources.RdsFileNotRead_1_msg, File.ReadAllText(Directory.GetFiles(folder.File("LOG"))[0]));
+            }
+        }
+
+        [Fact]
         public void SerialLinkReceivesTextAndBinaryData() {
             using (DeviceLine line = new DeviceLine(folder.Path)) {
                 SerialPortParameters p = new SerialPortParameters();

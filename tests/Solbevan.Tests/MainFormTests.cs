@@ -48,11 +48,25 @@ namespace Solbevan.Tests {
                 form.Close();
             });
             Assert.True(File.Exists(folder.File("setting.xml")));
-            DateTime today = DateTime.Today;
-            string log = File.ReadAllText(folder.File(Path.Combine("LOG", "Virtual RDS " + today.Year + today.Month + today.Day + ".log")));
+            string log = File.ReadAllText(folder.File(Path.Combine("LOG", "Virtual RDS " + DateTime.Today.ToString("yyyyMMdd") + ".log")));
             Assert.Contains("Virtual RDS started: ", log);
             Assert.Equal("There is no text to scroll", File.ReadAllText(folder.File("rds.txt")).Trim());
             Assert.Equal("?????", Password("VRDS1"));
+        }
+
+        [Theory]
+        [InlineData("setting.xml", "<broken")]
+        [InlineData("LOG", "not a folder")]
+        public void StartGoesOnAfterTellingOfAnUnreadableSettingsFileOrLogFolder(string name, string content) {
+            File.WriteAllText(folder.File(name), content);
+            Ui.Run(() => {
+                Ui.WhenShown<Form>(box => box.Close());
+                MainForm form = new MainForm();
+                form.Show();
+                form.Close();
+            });
+            Assert.Equal("?????", Password("VRDS1"));
+            Assert.Single(VirtualRdsSettings.Load(folder.File("setting.xml")).SourceFiles);
         }
 
         [Fact]

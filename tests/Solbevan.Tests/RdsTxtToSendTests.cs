@@ -23,6 +23,13 @@ namespace Solbevan.Tests {
             Assert.True(r.Change);
             r.ReadTxtAndCreateStringToSend();
             Assert.False(r.Change);
+            File.WriteAllText(r.FilePath, "$,RADIO");
+            r.ReadTxtAndCreateStringToSend();
+            Assert.True(r.Change);
+            File.WriteAllText(r.FilePath, "$");
+            r.ReadTxtAndCreateStringToSend();
+            Assert.Equal(new[] { "", "", "", "", "" }, r.PsnList);
+            Assert.Equal(0, r.NrOfFields);
             File.Delete(r.FilePath);
         }
 
@@ -34,6 +41,10 @@ namespace Solbevan.Tests {
             Assert.True(r.Change);
             r.MakePsn();
             Assert.Equal(new[] { "ABCDEFGH", "BCDEFGHI", "CDEFGHIJ", "", "" }, r.PsnList);
+            File.WriteAllText(r.FilePath, new string('x', 41));
+            r.ReadTxtAndCreateStringToSend();
+            r.MakePsn();
+            Assert.All(r.PsnList, page => Assert.Equal("xxxxxxxx", page));
             File.Delete(r.FilePath);
         }
     }

@@ -26,7 +26,7 @@ namespace Solbevan.Virtual_RDS
 		{
 			get
 			{
-				return (T)ItemList.CurrentRow.DataBoundItem;
+				return ItemList.CurrentRow == null ? default(T) : (T)ItemList.CurrentRow.DataBoundItem;
 			}
 		}
 

@@ -102,6 +102,7 @@ namespace Solbevan.Virtual_RDS
 			}
 			catch (Exception exc) {
 				MessageBox.Show(Resources.ReinstallProgram_msg);
+				Company = Resources.Neutral_str;
 			}
 		}
 		
@@ -135,6 +136,8 @@ namespace Solbevan.Virtual_RDS
 				catch(Exception exc)
 				{
 					MessageBox.Show(exc.ToString());
+					setting = new VirtualRdsSettings();
+					setting.AddSourceFile();
 				}
 			}
 		}
@@ -146,13 +149,14 @@ namespace Solbevan.Virtual_RDS
 				string nameFile;
 				string dir = Directory.GetCurrentDirectory() + "/LOG";
 				
+				// The logger comes first, so the program has one even when the folder cannot be made.
+				nameFile = Constants.LogFilePath;
+				log = new Logger(dir + nameFile, ".log", true);
+				
 				if (!Directory.Exists(dir))
 					Directory.CreateDirectory(dir);
 				
-				nameFile = Constants.LogFilePath;
-				dir = dir + nameFile;
-				
-				log = new Logger(dir, ".log", true);
+				log.WriteStartMsg("Virtual RDS");
 			} 
 			catch (ArgumentNullException exc1)
 			{
@@ -162,8 +166,6 @@ namespace Solbevan.Virtual_RDS
 			{
 				MessageBox.Show(Resources.LogFileNotOpen_msg + exc2.ToString());
 			}
-			
-			log.WriteStartMsg("Virtual RDS");
 		}
 		
 				

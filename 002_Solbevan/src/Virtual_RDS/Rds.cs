@@ -195,6 +195,11 @@ namespace Solbevan.Virtual_RDS
         //sets up the link events
         private void SetupLinkEvents()
         {
+            // Taken off first, so a Connect after a Close does not subscribe them twice.
+            link.Connected -= new EventHandler(Link_Open);
+            link.Disconnected -= new EventHandler(Link_Closed);
+            link.Received -= new ReceivedEventHandler(Link_Received);
+            link.ReceivedError -= new ReceivedErrorEventHandler(Link_ReceivedError);
             link.Connected += new EventHandler(Link_Open);
             link.Disconnected += new EventHandler(Link_Closed);
             link.Received += new ReceivedEventHandler(Link_Received);
@@ -284,9 +289,9 @@ namespace Solbevan.Virtual_RDS
             Password(out Pass, valname);
 
             byte[] SendData;
-            DataToSend(out SendData, Pass, Constants.PassCode, 0x00);
             try
             {
+                DataToSend(out SendData, Pass, Constants.PassCode, 0x00);
                 link.Send(SendData, 0, SendData.Length);
             }
             catch (ArgumentNullException argNullException)
@@ -320,9 +325,9 @@ namespace Solbevan.Virtual_RDS
             Password(out Pass, rdstxt[0].PassValName);
 
             byte[] SendData;
-            DataToSend(out SendData, Pass, Constants.PassCode, 0x00);
             try
             {
+                DataToSend(out SendData, Pass, Constants.PassCode, 0x00);
                 // Both events are cleared before sending, so a reply left over from an earlier
                 // packet is not taken as the answer to this one.
                 AckMsg.New.Reset();
@@ -738,7 +743,21 @@ namespace Solbevan.Virtual_RDS
                     for (int index = 0; index < mainForm.Setting.RDSs_to_send; index++)
                     {
                         rdstxt[index].FilePath = mainForm.Setting.SourceFiles[index].Path;
-                        rdstxt[index].ReadTxtAndCreateStringToSend();
+                        try
+                        {
+                            rdstxt[index].ReadTxtAndCreateStringToSend();
+                        }
+                        catch (Exception exception)
+                        {
+                            int temp = index + 1;
+                            string rdsNumber = String.Format(Properties.Resources.RdsFileNotRead_1_msg + "{0}" + Properties.Resources.RdsFileNotRead_2_msg, temp.ToString());
+                            mainForm.Log.Append(rdsNumber + exception.Message, true);
+                            MessageBox.Show(rdsNumber + exception.Message, "ERROR", MessageBoxButtons.OK,
+                                             MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+
+                            CloseLink();
+                            return;
+                        }
                         if (rdstxt[index].ScrollEngaged)
                         {
                             rdstxt[index].MakePsn();

@@ -103,7 +103,7 @@ namespace Solbevan.Virtual_RDS
                 int i = 1;
                 // Copies at most nrOfPsnMsg-1 fields, so the last slot is always blanked below.
                 // Example: 40 pages and 3 fields after "$" fill slots 0..2 and blank 3..39.
-                do
+                while (s < nrOfPsnMsg-1 && i < length)
                 {
                     // Change is raised only when a slot differs from the previous read, so an
                     // unchanged file is not resent.
@@ -113,10 +113,11 @@ namespace Solbevan.Virtual_RDS
                     }
                     s++;
                     i++;
-                } while (s < nrOfPsnMsg-1 && i < length);
-                //if there are less messages in the txt than psn messages set to Unchanged
+                }
+                //if there are less messages in the txt than psn messages blank the rest; a page taken away is a change
                 for (int j = s; j < nrOfPsnMsg; j++) 
                 {
+                    if (!String.IsNullOrEmpty(psnList[j])) change = true;
                     psnList[j] = string.Empty;
                 }  
             }
@@ -137,7 +138,7 @@ namespace Solbevan.Virtual_RDS
         public void MakePsn()
         {
             //Delete the exceeding chars if any
-            if (inputFileText.Length > nrOfPsnMsg * 8)
+            if (inputFileText.Length > nrOfPsnMsg * 8 + 1)
             {
                 inputFileText = inputFileText.Remove(nrOfPsnMsg * 8 + 1);
             }

@@ -19,7 +19,7 @@ namespace Solbevan.Util.Common
         private readonly string ext;
         /// <summary>
         /// When true, the calendar date is appended to the base name, followed by the extension.
-        /// Parts are not zero-padded, so month 3 adds "3", not "03".
+        /// Month and day are zero-padded, so 3 March adds "0303".
         /// </summary>
         private readonly bool date;
 
@@ -60,8 +60,8 @@ namespace Solbevan.Util.Common
             if (date)
             {
                 currFile = currFile + System.DateTime.Today.Year.ToString()
-                                    + System.DateTime.Today.Month.ToString()
-                                    + System.DateTime.Today.Day.ToString()
+                                    + System.DateTime.Today.Month.ToString("00")
+                                    + System.DateTime.Today.Day.ToString("00")
                                     + ext;
             }
 
@@ -91,12 +91,21 @@ namespace Solbevan.Util.Common
             if (date)
             {
                 currFile = currFile + System.DateTime.Today.Year.ToString()
-                                    + System.DateTime.Today.Month.ToString()
-                                    + System.DateTime.Today.Day.ToString()
+                                    + System.DateTime.Today.Month.ToString("00")
+                                    + System.DateTime.Today.Day.ToString("00")
                                     + ext;
             }
 
-            StreamWriter st = File.AppendText(currFile);
+            StreamWriter st;
+            try
+            {
+                st = File.AppendText(currFile);
+            }
+            catch (Exception)
+            {
+                // The log folder or file cannot be opened; the start already said so.
+                return;
+            }
 
             try
             {
@@ -127,8 +136,8 @@ namespace Solbevan.Util.Common
             if (date)
             {
                 currFile = currFile + System.DateTime.Today.Year.ToString()
-                                    + System.DateTime.Today.Month.ToString()
-                                    + System.DateTime.Today.Day.ToString()
+                                    + System.DateTime.Today.Month.ToString("00")
+                                    + System.DateTime.Today.Day.ToString("00")
                                     + ext;
             }
 
