@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
@@ -175,8 +176,9 @@ namespace Solbevan.Tests {
                 IDeviceLink link = LinkFactory.CreateLink(p);
                 link.Received += keep;
                 link.Open();
-                link.Send(new byte[] { 0x02, PassCode, 0, 0x41, 0x03, 0x48 }, 0, 6);
+                link.Send(new byte[] { 0, 0, 0, 0, 0, 0, 0, 0x02, PassCode, 0, 0x41, 0x03, 0x48 }, 7, 6);
                 Assert.Equal("A", DeviceLine.Data(line.Next()));
+                Assert.Throws<ArgumentException>(() => link.Send(new byte[4], 2, 3));
                 Assert.True(arrived.WaitOne(5000));
                 Assert.Equal("\u0006", got.Data);
                 arrived.Reset();
@@ -184,6 +186,9 @@ namespace Solbevan.Tests {
                 Assert.True(arrived.WaitOne(5000));
                 Assert.Equal("A\u00e9", got.Data);
                 link.Close();
+                link.Open();
+                link.Close();
+                Assert.Throws<InvalidOperationException>(() => link.Send("x"));
 
                 p.ReadBinaryData = true;
                 link = LinkFactory.CreateLink(p);

@@ -72,7 +72,7 @@ namespace Solbevan.Tests {
                 device.Client.Send(new byte[] { (byte)'h', (byte)'i' });
                 Assert.True(gotData.WaitOne(5000));
                 Assert.Equal("hi", received);
-                link.Send(new byte[] { 1, 2, 3 }, 0, 3);
+                link.Send(new byte[] { 0, 0, 0, 0, 1, 2, 3 }, 4, 3);
                 Assert.Equal("\u0001\u0002\u0003", ReadSome(device.Client));
 
                 link.Close();
@@ -98,6 +98,21 @@ namespace Solbevan.Tests {
             IDeviceLink client = LinkFactory.CreateClientSocketLink("127.0.0.1", FreePort());
             Assert.Equal(Messages.CannotOpenLink, Assert.Throws<LinkException>(() => client.Open()).Message);
             Assert.Equal(Messages.DeviceNotConnected, Assert.Throws<InvalidOperationException>(() => client.Send("x")).Message);
+            Assert.Throws<ArgumentException>(() => client.Send(new byte[4], 2, 3));
+        }
+
+        [Fact]
+        public void ServerLinkWithoutAnAddressAcceptsADeviceOnLoopback() {
+            int port = FreePort();
+            IDeviceLink link = LinkFactory.CreateServerSocketLink(port);
+            ManualResetEvent connected = new ManualResetEvent(false);
+            link.Connected += delegate { connected.Set(); };
+            link.Open();
+            using (TcpClient device = new TcpClient()) {
+                device.Connect(IPAddress.Loopback, port);
+                Assert.True(connected.WaitOne(5000));
+            }
+            link.Close();
         }
 
         [Fact]

@@ -39,8 +39,8 @@ namespace Solbevan.Util.DeviceLink {
             // User parameters.
             SocketParameters p = new SocketParameters();
             p.DeviceIsServer = false;
-            // An empty address with DeviceIsServer false makes SocketLink bind to the first
-            // address resolved for the local host name.
+            // An empty address with DeviceIsServer false makes SocketLink listen on every IPv4
+            // address of this host.
             p.Address = string.Empty;
             p.Port = localPort;
             return LinkFactory.CreateLink(p);

@@ -86,6 +86,11 @@ namespace Solbevan.Util.DeviceLink {
                 throw new System.InvalidOperationException(Messages.LinkAlreadyOpen);
             }
             try {
+                if (this.Disposed) {
+                    // The link is reused after a Close, so the next Close must close the port again.
+                    System.GC.ReRegisterForFinalize(this);
+                    this.Disposed = false;
+                }
                 this.ComPort.Open();
             }
             catch (Exception ex) {
@@ -159,7 +164,7 @@ namespace Solbevan.Util.DeviceLink {
             if (offset < 0 || count < 0) {
                 throw new System.ArgumentOutOfRangeException();
             }
-            if (offset > count) {
+            if (count > buffer.Length - offset) {
                 throw new System.ArgumentException();
             }
             if (this.ComPort == null) {
@@ -246,7 +251,7 @@ namespace Solbevan.Util.DeviceLink {
         /// </summary>
         /// <param name="disposing">True for deterministic memory management, false for garbage collector memory management.</param>
         protected virtual void Dispose(bool disposing) {
-            // Only the first call closes the port; Disposed is never cleared again in this class.
+            // Only the first call after an Open closes the port; Open clears Disposed again.
             if (!this.Disposed) {
                this.ClosePort();
             }

@@ -82,9 +82,8 @@ namespace Solbevan.Util.DeviceLink {
 			// The host default applies only in server mode; an empty address with DeviceIsServer
 			// true goes to ValidateSocketAddr and fails there.
 			if (s.DeviceIsServer == false && s.Address == string.Empty) {
-			    // Takes the first address DNS returns for the local host name; on a host with
-			    // several addresses, that order decides which one is bound.
-			    ip = Dns.GetHostAddresses(Dns.GetHostName())[0];
+			    // Listens on every IPv4 address of this host.
+			    ip = IPAddress.Any;
 			}
 			else {
 			    ip = this.ValidateSocketAddr(s.Address);
@@ -147,7 +146,7 @@ namespace Solbevan.Util.DeviceLink {
 				return;
 			}
 			// On a dropped connection Disconnected is raised before the exception, but only while
-			// ClClosed is false. Send never sets ClClosed, so every failed send raises it again.
+			// ClClosed is false; Cl_Disconnected sets it once the drop has been reported.
 			if (this.Cl == null || !this.Cl.Connected ) {
 			    if (!this.ClClosed) {
 			        if (this.Disconnected != null) {
@@ -172,7 +171,7 @@ namespace Solbevan.Util.DeviceLink {
 			if (offset < 0 || count < 0) {
 				throw new System.ArgumentOutOfRangeException();
 			}
-			if (offset > count) {
+			if (count > buffer.Length - offset) {
 				throw new System.ArgumentException();
 			}
 			// Unlike the serial link, an empty buffer returns before the connection check, so it
@@ -427,8 +426,10 @@ namespace Solbevan.Util.DeviceLink {
 		/// </summary>
 		private void Cl_Disconnected(object sender, EventArgs e) {
 			// After an explicit Close, ClClosed is already true, so the client's own disconnect
-			// notice is not passed on twice.
+			// notice is not passed on twice. A drop marks the client closed, so Connect may run
+			// again and Close does not report it a second time.
 			if (!this.ClClosed) {
+			    this.ClClosed = true;
 			    if (this.Disconnected != null) {
 				    this.Disconnected(this, e);
 				}

@@ -72,9 +72,8 @@ namespace Solbevan.Util.DeviceLink {
 		/// </summary>
 		[Description("If  DeviceIsServer = true: Remote IP address of the hardware device. If DeviceIsServer = false: Local IP address where PC application will wait for a connection request from hardware device. The value string.Empty indicates the default HostAddress.")]
 		public string Address {
-		    // An empty string is accepted only when DeviceIsServer is false. SocketLink then binds
-		    // to the first address resolved for the local host name. Any other value must be a
-		    // dotted IPv4 address.
+		    // An empty string is accepted only when DeviceIsServer is false. SocketLink then listens
+		    // on every IPv4 address of this host. Any other value must be a dotted IPv4 address.
 		    get { return this.address;  }
 		    set { this.address = value; }
 		}
