@@ -114,9 +114,9 @@ namespace Solbevan.Util.DeviceLink {
         void IDeviceLink.Close() {
             // IsOpen is read before Dispose closes the port, so Disconnected fires only if the
             // link was actually open; closing a closed link raises nothing.
-            bool handle = this.ComPort.IsOpen;
+            bool wasOpen = this.ComPort.IsOpen;
             ( (IDisposable)this ).Dispose();
-            if (handle) {
+            if (wasOpen) {
                 if (this.Disconnected != null) {
                     this.Disconnected(this, EventArgs.Empty);
                 }    
@@ -226,16 +226,16 @@ namespace Solbevan.Util.DeviceLink {
             if (!Regex.IsMatch(s.PortName, PortNameTempl)) {
                 throw new LinkException(Messages.InvalidPortName);
             }
-            bool handle = false;
+            bool validBaud = false;
             // The rate must equal one of the values in DeviceLink.Parameters.baudrates, even
             // though SerialPort itself would take other positive rates.
             foreach (int baud in DeviceLink.Parameters.baudrates) {
                 if (s.BaudRate == baud) {
-                    handle = true;
+                    validBaud = true;
                     break;
                 }
             }
-            if (handle == false) {
+            if (validBaud == false) {
                 throw new LinkException(Messages.InvalidBaudRate);    
             }
         }

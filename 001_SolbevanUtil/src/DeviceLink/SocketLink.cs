@@ -122,9 +122,9 @@ namespace Solbevan.Util.DeviceLink {
         void IDeviceLink.Close() {
 		    // ClClosed is read before Dispose resets it, so Disconnected fires only when a client
 		    // connection was open. A server still waiting for a connection closes silently.
-		    bool handle = !this.ClClosed;
+		    bool wasConnected = !this.ClClosed;
 			( (IDisposable)this ).Dispose();
-			if (handle) {
+			if (wasConnected) {
 			  if (this.Disconnected != null) {
 				  this.Disconnected(this, EventArgs.Empty);
 				}
@@ -239,7 +239,7 @@ namespace Solbevan.Util.DeviceLink {
 		/// <exception cref="LinkException">Raised when the argument has differen format from the specified in the validation template.</exception>
 		private IPAddress ValidateSocketAddr(string addr) {
 		    IPAddress ipAddress;
-			Exception handle = null;
+			Exception templateError = null;
 			if (addr == null) {
 			    throw new System.NullReferenceException();
 			}
@@ -247,7 +247,7 @@ namespace Solbevan.Util.DeviceLink {
 				// The template accepts four dot-separated decimal parts from 0 to 255 with no
 				// leading zeros; a part like 256 or 07 fails, as do host names and IPv6.
 				if (!Regex.IsMatch(addr, ValidAddrTempl)) {
-				    handle = new LinkException(Messages.InvalidSocketAddr);
+				    templateError = new LinkException(Messages.InvalidSocketAddr);
 			    }
 				// Parse runs even when the template fails, so a Parse error wins and is wrapped
 				// with its inner exception; otherwise the template failure is thrown after the
@@ -257,8 +257,8 @@ namespace Solbevan.Util.DeviceLink {
 			catch (Exception ex) {
 			    throw new LinkException(Messages.InvalidSocketAddr, ex);
 			}
-			if (handle != null) {
-			    throw handle; 
+			if (templateError != null) {
+			    throw templateError; 
 	        }
 			return ipAddress;
 		}

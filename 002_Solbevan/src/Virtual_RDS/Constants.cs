@@ -30,7 +30,7 @@ namespace Solbevan.Virtual_RDS
         /// <summary>
         /// Prefix for the per-device password value names; Rds appends the 1-based device number.
         /// </summary>
-        public const string ValName1 = "VRDS";
+        public const string ValNamePrefix = "VRDS";
         //the rotation values
         public static readonly int[] rotation = { 1, 2, 3, 4, 5 };
         //the default path of the input file to read

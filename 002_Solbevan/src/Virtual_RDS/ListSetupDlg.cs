@@ -37,11 +37,11 @@ namespace Solbevan.Virtual_RDS
 
 		void InitializeSource()
 		{
-			var infor = typeof(T).GetProperties(BindingFlags.Instance | BindingFlags.Public);
+			var properties = typeof(T).GetProperties(BindingFlags.Instance | BindingFlags.Public);
 
 			ItemSource.DataSource = typeof(T);
 			
-			foreach (var item in infor)
+			foreach (var item in properties)
 			{
 				DataGridViewColumn column = new DataGridViewTextBoxColumn();
 				column.DataPropertyName = item.Name;

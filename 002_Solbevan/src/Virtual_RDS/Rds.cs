@@ -423,7 +423,7 @@ namespace Solbevan.Virtual_RDS
                 rdstxt[index].NrOfPsnMessage = mainForm.Setting.Number_Of_Psn_Msg;
                 rdstxt[index].PsnList = new string[mainForm.Setting.Number_Of_Psn_Msg];
                 // Value names are 1-based: device 0 uses "VRDS1", device 1 uses "VRDS2".
-                rdstxt[index].PassValName = Constants.ValName1 + (index+1);
+                rdstxt[index].PassValName = Constants.ValNamePrefix + (index+1);
                 rdstxt[index].FilePath = mainForm.Setting.SourceFiles[index].Path;
             }
         }

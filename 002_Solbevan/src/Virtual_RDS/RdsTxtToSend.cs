@@ -64,7 +64,7 @@ namespace Solbevan.Virtual_RDS
         /// </summary>
         public void ReadTxtAndCreateStringToSend()
         {
-            int s = 0;
+            int slot = 0;
             String fileText;
 
             // Reset on every read; set again only when the new content differs.
@@ -99,23 +99,23 @@ namespace Solbevan.Virtual_RDS
             if (values[0].Equals("$")) //psn have this 1 value corresponding to the literal "$"
             {
                 scrollEngaged = false;
-                s = 0;
+                slot = 0;
                 int i = 1;
                 // Copies at most nrOfPsnMsg-1 fields, so the last slot is always blanked below.
                 // Example: 40 pages and 3 fields after "$" fill slots 0..2 and blank 3..39.
-                while (s < nrOfPsnMsg-1 && i < length)
+                while (slot < nrOfPsnMsg-1 && i < length)
                 {
                     // Change is raised only when a slot differs from the previous read, so an
                     // unchanged file is not resent.
-                    if(psnList[s] == null || !psnList[s].Equals(values[i])) {
+                    if(psnList[slot] == null || !psnList[slot].Equals(values[i])) {
                         change = true;
-                        psnList[s] = values[i];
+                        psnList[slot] = values[i];
                     }
-                    s++;
+                    slot++;
                     i++;
                 }
                 //if there are less messages in the txt than psn messages blank the rest; a page taken away is a change
-                for (int j = s; j < nrOfPsnMsg; j++) 
+                for (int j = slot; j < nrOfPsnMsg; j++) 
                 {
                     if (!String.IsNullOrEmpty(psnList[j])) change = true;
                     psnList[j] = string.Empty;
@@ -131,7 +131,7 @@ namespace Solbevan.Virtual_RDS
                 }
             }//end if Psn, Scroll
             // Stays 0 in scroll mode; in PSN mode it is the number of pages taken from the file.
-            nrOfFields = s;
+            nrOfFields = slot;
         }//end method
 
         //this method create all the psn from the inputFileText, called if the users have inserted this: Header,Message

@@ -14,8 +14,8 @@ namespace Solbevan.Util.Common
             set;
         }
         object ReadRegistry(string valName);
-        void WriteRegistry(string valName, object p);
-        void WriteRegistryForPsswrd(string valName, string p);
+        void WriteRegistry(string valName, object value);
+        void WriteRegistryForPsswrd(string valName, string password);
         string ReadRegistryForPsswrd(string valName);
     }//end interface
     #endregion

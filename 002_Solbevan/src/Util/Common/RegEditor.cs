@@ -66,21 +66,21 @@ namespace Solbevan.Util.Common
 			return obj;
 		}
 
-		public void WriteRegistry(string valName, object p)
+		public void WriteRegistry(string valName, object value)
 		{
 			if (valName.Length <= 0)
 			{
 				throw new System.ArgumentNullException(valName);
 			}
 
-			if (p == null)
+			if (value == null)
 			{
 				throw new System.NullReferenceException();
 			}
 
 			try
 			{
-				Microsoft.Win32.Registry.SetValue(keyName, valName, p);
+				Microsoft.Win32.Registry.SetValue(keyName, valName, value);
 			}
 			catch (System.ArgumentNullException)
 			{
@@ -105,16 +105,16 @@ namespace Solbevan.Util.Common
 			}
 		}
 
-		public void WriteRegistryForPsswrd(string valName, string p)
+		public void WriteRegistryForPsswrd(string valName, string password)
 		{
-			if (p == null)
+			if (password == null)
 			{
 				throw new System.NullReferenceException();
 			}
 
-			if (p.Length <= 0)
+			if (password.Length <= 0)
 			{
-				throw new System.ArgumentNullException(p.ToString());
+				throw new System.ArgumentNullException(password.ToString());
 			}
 
 			if (valName.Length <= 0)
@@ -122,7 +122,7 @@ namespace Solbevan.Util.Common
 				throw new System.ArgumentNullException(valName);
 			}
 
-			byte[] byteAnsi = System.Text.Encoding.GetEncoding(1252).GetBytes(p);
+			byte[] byteAnsi = System.Text.Encoding.GetEncoding(1252).GetBytes(password);
 
 			try
 			{
