@@ -146,12 +146,10 @@ namespace Solbevan.Virtual_RDS
 		{
 			try
 			{
-				string nameFile;
 				string dir = Directory.GetCurrentDirectory() + "/LOG";
 				
 				// The logger comes first, so the program has one even when the folder cannot be made.
-				nameFile = Constants.LogFilePath;
-				log = new Logger(dir + nameFile, ".log", true);
+				log = new Logger(dir + Constants.LogFilePath, ".log", true);
 				
 				if (!Directory.Exists(dir))
 					Directory.CreateDirectory(dir);
@@ -503,14 +501,10 @@ namespace Solbevan.Virtual_RDS
 		public string TxtToScroll {
 			set
 			{
-				WriteDelegate del = null;
-				
 				if (Texttoscroll.InvokeRequired) {
-					if (del == null) {
-						del = delegate(string message) {
-							Texttoscroll.Text = message;
-						};
-					}
+					WriteDelegate del = delegate(string message) {
+						Texttoscroll.Text = message;
+					};
 					// BeginInvoke queues the update and returns without waiting. Updates posted in
 					// sequence are applied in that order on the UI thread.
 					BeginInvoke(del, value);
@@ -527,87 +521,65 @@ namespace Solbevan.Virtual_RDS
 		public bool EnabledControls {
 			set
 			{
-				EnableDelegate del1 = null;
-				EnableDelegate del2 = null;
-				EnableDelegate del3 = null;
-				EnableDelegate del4 = null;
-				EnableDelegate del5 = null;
-				EnableDelegate del6 = null;
-				EnableDelegate del7 = null;
-				
 				if (SelComPort.InvokeRequired) {
-					if (del1 == null) {
-						del1 = delegate(bool en) {
-							SelComPort.Enabled = en;
-						};
-					}
-					BeginInvoke(del1, value);
+					EnableDelegate del = delegate(bool en) {
+						SelComPort.Enabled = en;
+					};
+					BeginInvoke(del, value);
 				} else {
 						SelComPort.Enabled = value;
 				}
 				
 				if (SelRotation.InvokeRequired) {
-					if (del2 == null) {
-						del2 = delegate(bool en) {
-							SelRotation.Enabled = en;
-						};
-					}
-					BeginInvoke(del2, value);
+					EnableDelegate del = delegate(bool en) {
+						SelRotation.Enabled = en;
+					};
+					BeginInvoke(del, value);
 				} else {
 						SelRotation.Enabled = value;
 				}
 				
 				if (PSNcheck.InvokeRequired) {
-					if (del3 == null) {
-						del3 = delegate(bool en) {
-							PSNcheck.Enabled = en;
-						};
-					}
-					BeginInvoke(del3, value);
+					EnableDelegate del = delegate(bool en) {
+						PSNcheck.Enabled = en;
+					};
+					BeginInvoke(del, value);
 				} else {
 						PSNcheck.Enabled = value;
 				}
 				
 				if (RTcheck.InvokeRequired) {
-					if (del4 == null) {
-						del4 = delegate(bool en) {
-							RTcheck.Enabled = en;
-						};
-					}
-					BeginInvoke(del4, value);
+					EnableDelegate del = delegate(bool en) {
+						RTcheck.Enabled = en;
+					};
+					BeginInvoke(del, value);
 				} else {
 						RTcheck.Enabled = value;
 				}
 				
 				if (SetupLinkLbl.InvokeRequired) {
-					if (del5 == null) {
-						del5 = delegate(bool en) {
-							SetupLinkLbl.Enabled = en;
-						};
-					}
-					BeginInvoke(del5, value);
+					EnableDelegate del = delegate(bool en) {
+						SetupLinkLbl.Enabled = en;
+					};
+					BeginInvoke(del, value);
 				} else {
 						SetupLinkLbl.Enabled = value;
 				}
 				
 				if (SaveButt.InvokeRequired) {
-					if (del6 == null) {
-						del6 = delegate(bool en) {
-							SaveButt.Enabled = en;
-						};
-					}
-					BeginInvoke(del6, value);
+					EnableDelegate del = delegate(bool en) {
+						SaveButt.Enabled = en;
+					};
+					BeginInvoke(del, value);
 				} else {
 						SaveButt.Enabled = value;
 				}
 
 				if (SelBaudRate.InvokeRequired) {
-					if (del7 == null) {
-						del7 = delegate(bool en) {
-							SelBaudRate.Enabled = en;
-						};
-					}
-					BeginInvoke(del7, value);
+					EnableDelegate del = delegate(bool en) {
+						SelBaudRate.Enabled = en;
+					};
+					BeginInvoke(del, value);
 				} else {
 						SelBaudRate.Enabled = value;
 				}
@@ -617,14 +589,10 @@ namespace Solbevan.Virtual_RDS
 		public Image ConnectionButtBackground {
 			set
 			{
-				ImageDelegate del = null;
-				
 				if (ConnectButt.InvokeRequired) {
-					if (del == null) {
-						del = delegate(Image newImage) {
-							ConnectButt.BackgroundImage = newImage;
-						};
-					}
+					ImageDelegate del = delegate(Image newImage) {
+						ConnectButt.BackgroundImage = newImage;
+					};
 					BeginInvoke(del, value);
 				} else {
 						ConnectButt.BackgroundImage = value;

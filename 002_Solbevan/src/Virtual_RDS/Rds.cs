@@ -104,7 +104,7 @@ namespace Solbevan.Virtual_RDS
             // The reset must come before queuing the loop, or a Set left by an earlier Close would
             // end the new loop at once.
             CloseThread.Reset();
-            ThreadPool.QueueUserWorkItem(new WaitCallback(o => ((Rds)o).ReadTxtAndSendToRDS()), this);
+            ThreadPool.QueueUserWorkItem(o => ReadTxtAndSendToRDS());
         }
 
         /// <summary>
@@ -230,7 +230,7 @@ namespace Solbevan.Virtual_RDS
 
             // Only the first character of a received chunk is classified; anything after it is
             // ignored.
-            int receivedCharacter = (int)SBuilder.ToString().ToCharArray()[0];
+            int receivedCharacter = SBuilder.ToString().ToCharArray()[0];
 
             switch (receivedCharacter)
             {
@@ -401,9 +401,8 @@ namespace Solbevan.Virtual_RDS
         {
             if (sendData.Length == 0) throw new NullReferenceException();
             byte checksum = 0;
-            int indexOfMax = sendData.Length;
 
-            for (int index = 0; index < indexOfMax; index++)
+            for (int index = 0; index < sendData.Length; index++)
             {
                 checksum = (byte)(checksum ^ sendData[index]);
             }
@@ -487,14 +486,14 @@ namespace Solbevan.Virtual_RDS
                 {
                     MakePsnData(ref psnToSend, 0, index, mainForm.Setting.Rotation);
                     DataToSend(out SendData, psnToSend,
-                        (byte)Constants.PsnPageCode,
+                        Constants.PsnPageCode,
                         (byte)(mainForm.Setting.Psn_Index + index));
                 }
                 else
                 {
                     MakePsnData(ref psnToSend, 0, index, 0);
                     DataToSend(out SendData, psnToSend,
-                        (byte)Constants.PsnPageCode,
+                        Constants.PsnPageCode,
                         (byte)(mainForm.Setting.Psn_Index + index));
                 }
                 try
@@ -584,13 +583,13 @@ namespace Solbevan.Virtual_RDS
                         mainForm.Setting.Psn == true)
                     {
                         MakePsnData(ref psnToSend, indexForRdsSend, index, mainForm.Setting.Rotation);
-                        DataToSend(out SendData, psnToSend, (byte)Constants.PsnPageCode,
+                        DataToSend(out SendData, psnToSend, Constants.PsnPageCode,
                         (byte)(mainForm.Setting.Psn_Index + index));
                     }
                     else
                     {
                         MakePsnData(ref psnToSend, indexForRdsSend, index, 0);
-                        DataToSend(out SendData, psnToSend, (byte)Constants.PsnPageCode,
+                        DataToSend(out SendData, psnToSend, Constants.PsnPageCode,
                             (byte)(mainForm.Setting.Psn_Index + index));
                     }
 
@@ -714,8 +713,7 @@ namespace Solbevan.Virtual_RDS
                 }
                 catch (Exception exception)
                 {
-                    int temp = indexForRdsSend + 1;
-                    string rdsNumber = String.Format(Properties.Resources.RdsFileNotRead_1_msg + "{0}" + Properties.Resources.RdsFileNotRead_2_msg, temp.ToString());
+                    string rdsNumber = String.Format(Properties.Resources.RdsFileNotRead_1_msg + "{0}" + Properties.Resources.RdsFileNotRead_2_msg, (indexForRdsSend + 1).ToString());
                     mainForm.Log.Append(rdsNumber + exception.Message, true);
                     MessageBox.Show(rdsNumber + exception.Message, "ERROR", MessageBoxButtons.OK,
                                      MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
@@ -749,8 +747,7 @@ namespace Solbevan.Virtual_RDS
                         }
                         catch (Exception exception)
                         {
-                            int temp = index + 1;
-                            string rdsNumber = String.Format(Properties.Resources.RdsFileNotRead_1_msg + "{0}" + Properties.Resources.RdsFileNotRead_2_msg, temp.ToString());
+                            string rdsNumber = String.Format(Properties.Resources.RdsFileNotRead_1_msg + "{0}" + Properties.Resources.RdsFileNotRead_2_msg, (index + 1).ToString());
                             mainForm.Log.Append(rdsNumber + exception.Message, true);
                             MessageBox.Show(rdsNumber + exception.Message, "ERROR", MessageBoxButtons.OK,
                                              MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);

@@ -78,7 +78,7 @@ namespace Solbevan.Virtual_RDS
             {
                 // Only the message is kept; the original exception type and stack trace are lost
                 // to the caller.
-                throw new System.Exception(e.Message); ;
+                throw new System.Exception(e.Message);
             }
 
             //delete all the chariage return

@@ -260,7 +260,6 @@ namespace Solbevan.Virtual_RDS
             // The property grid shows a fixed label instead of the object's type name.
             if (destinationType == typeof(string) && value is SourceFile)
             {
-                SourceFile SourceFileData = (SourceFile)value;
                 return "Source File";
             }//end if string
             return base.ConvertTo(context, culture, value, destinationType);

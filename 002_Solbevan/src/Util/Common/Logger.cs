@@ -75,7 +75,7 @@ namespace Solbevan.Util.Common
             }
             finally
             {
-                if (sw != null) ((IDisposable)sw).Dispose();
+                sw.Dispose();
             }
         }
 
@@ -121,7 +121,7 @@ namespace Solbevan.Util.Common
             }
             finally
             {
-                if (st != null) ((IDisposable)st).Dispose();
+                st.Dispose();
             }
         }
 

@@ -15,8 +15,7 @@ namespace Solbevan.Util.Common
 
 		private string ConvertByteArrayToString(byte[] byteArray)
 		{
-			string tmpString = System.Text.Encoding.GetEncoding(1252).GetString(byteArray);
-			return tmpString;
+			return System.Text.Encoding.GetEncoding(1252).GetString(byteArray);
 		}
 
 		#region IRegEditor 멤버
