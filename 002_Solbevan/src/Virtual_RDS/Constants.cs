@@ -15,7 +15,7 @@ namespace Solbevan.Virtual_RDS
         public const int maxPasswrdLen = 5;
         //max psn string length
         public const int maxPsnStrLen = 8;
-        //number of character in rt packet
+        //program pointer (line) the RT packet is sent to
         public const int rtLine = 4;
         //it's the root where the program file must be stored in the registry
         public const string Root = "HKEY_LOCAL_MACHINE";
@@ -42,7 +42,7 @@ namespace Solbevan.Virtual_RDS
         public const string Default_Password = "?????";
         //the path/file where the log file must be stored
         public static readonly string LogFilePath = @"/Virtual RDS ";
-        //Number of character of the PSN
+        //number of PSN rows: Psn_Index plus Number_Of_Psn_Msg
         public const int TotPsnRows = 50;
         //START value of the data format to send to the mux device
         public const byte STX = 0x02;

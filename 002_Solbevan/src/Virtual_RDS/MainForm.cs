@@ -45,7 +45,7 @@ namespace Solbevan.Virtual_RDS
 		public MainForm()
 		{
 			registryEd = new RegEditor();
-			registryEd.KeyName = "HKEY_LOCAL_MACHINE\\Software\\V2.0_VRDS";
+			registryEd.KeyName = Constants.keyName;
 			
 			ReadCompanyName();
 			
@@ -93,7 +93,7 @@ namespace Solbevan.Virtual_RDS
 		{
 			try
 			{
-				Company = (String) registryEd.ReadRegistry("Company");
+				Company = (String) registryEd.ReadRegistry(Constants.CompanyValName);
 				
 				if(Company == null)
 				{
@@ -154,7 +154,7 @@ namespace Solbevan.Virtual_RDS
 				if (!Directory.Exists(dir))
 					Directory.CreateDirectory(dir);
 				
-				log.WriteStartMsg("Virtual RDS");
+				log.WriteStartMsg(Constants.PrgTitle);
 			} 
 			catch (ArgumentNullException exc1)
 			{
@@ -262,7 +262,7 @@ namespace Solbevan.Virtual_RDS
 		private void CheckPassword(int index)
 		{				
 			string paswrd = "";
-			string indexStr = "VRDS" + index.ToString();
+			string indexStr = Constants.ValNamePrefix + index.ToString();
 			
 			try
 			{
@@ -414,7 +414,7 @@ namespace Solbevan.Virtual_RDS
 				{
 					// The value name is built from the selected RDS number's text, for example
 					// "VRDS3", the same naming that CheckPassword uses.
-					registryEd.WriteRegistryForPsswrd("VRDS"
+					registryEd.WriteRegistryForPsswrd(Constants.ValNamePrefix
 					                                  + SelRDSNr.Text, PasswrdEditBox.Text);
 				}
 				catch (Exception excLc)

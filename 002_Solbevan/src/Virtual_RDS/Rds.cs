@@ -85,8 +85,7 @@ namespace Solbevan.Virtual_RDS
             if (mainForm.Setting.Satellite == true &&
                 mainForm.Setting.RDSs_to_send == 1)
             {
-                string valname = "VRDS1";
-                if (SendPassword(valname) == false)
+                if (SendPassword(Constants.ValNamePrefix + 1) == false)
                 {
                     CloseLink();
                     return;
@@ -542,12 +541,12 @@ namespace Solbevan.Virtual_RDS
             if (rdstxt[0].InputFileText.Length > 0 && mainForm.Setting.Rt == true)
             {
                 MakeRTData(ref rtToSend, 0, 40);
-                DataToSend(out SendData1, rtToSend, Constants.RtCode, 4);
+                DataToSend(out SendData1, rtToSend, Constants.RtCode, Constants.rtLine);
             }
             else
             {
                 MakeRTData(ref rtToSend, 0, 0);
-                DataToSend(out SendData1, rtToSend, Constants.RtCode, 4);
+                DataToSend(out SendData1, rtToSend, Constants.RtCode, Constants.rtLine);
             }
             try
             {
@@ -627,12 +626,12 @@ namespace Solbevan.Virtual_RDS
                 if (rdstxt[indexForRdsSend].InputFileText.Length > 0 && mainForm.Setting.Rt == true)
                 {
                     MakeRTData(ref rtToSend, indexForRdsSend, 40);
-                    DataToSend(out SendData1, rtToSend, Constants.RtCode, 4);
+                    DataToSend(out SendData1, rtToSend, Constants.RtCode, Constants.rtLine);
                 }
                 else
                 {
                     MakeRTData(ref rtToSend, indexForRdsSend, 0);
-                    DataToSend(out SendData1, rtToSend, Constants.RtCode, 4);
+                    DataToSend(out SendData1, rtToSend, Constants.RtCode, Constants.rtLine);
                 }
 
                 if (SendPassword(rdstxt[indexForRdsSend].PassValName))
@@ -656,9 +655,9 @@ namespace Solbevan.Virtual_RDS
         private void MakeRTData(ref byte[] toSend, int rdsnr, int rotTime)
         {
             int index = 0;
-            // rotTime must be in 0..99 to stay two decimal digits; 48 is ASCII '0'.
-            toSend[index++] = (byte)(rotTime / 10 + 48);
-            toSend[index++] = (byte)(rotTime % 10 + 48);
+            // rotTime must be in 0..99 to stay two decimal digits.
+            toSend[index++] = (byte)(rotTime / 10 + Constants.Zero);
+            toSend[index++] = (byte)(rotTime % 10 + Constants.Zero);
 
             byte[] temp = ByteEncoding.ASCII8.GetBytes(rdstxt[rdsnr].InputFileText.PadRight(64));
 
@@ -681,13 +680,13 @@ namespace Solbevan.Virtual_RDS
             toSend[index++] = (byte)(rotTime % 10 + Constants.Zero);
             string tempPsn;
             if (rdstxt[rdsCount].PsnList[psnCount].Length > 8)
-                tempPsn = rdstxt[rdsCount].PsnList[psnCount].Remove(8);
+                tempPsn = rdstxt[rdsCount].PsnList[psnCount].Remove(Constants.maxPsnStrLen);
             else
-                tempPsn = rdstxt[rdsCount].PsnList[psnCount].PadRight(8);
+                tempPsn = rdstxt[rdsCount].PsnList[psnCount].PadRight(Constants.maxPsnStrLen);
 
             byte[] temp = ByteEncoding.ASCII8.GetBytes(tempPsn);
 
-            for (int indexfortemp = 0; indexfortemp < 8; indexfortemp++)
+            for (int indexfortemp = 0; indexfortemp < Constants.maxPsnStrLen; indexfortemp++)
             {
                 toSend[index++] = temp[indexfortemp];
             }

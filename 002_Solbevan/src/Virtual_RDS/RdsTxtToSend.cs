@@ -138,9 +138,9 @@ namespace Solbevan.Virtual_RDS
         public void MakePsn()
         {
             //Delete the exceeding chars if any
-            if (inputFileText.Length > nrOfPsnMsg * 8 + 1)
+            if (inputFileText.Length > nrOfPsnMsg * Constants.maxPsnStrLen + 1)
             {
-                inputFileText = inputFileText.Remove(nrOfPsnMsg * 8 + 1);
+                inputFileText = inputFileText.Remove(nrOfPsnMsg * Constants.maxPsnStrLen + 1);
             }
 
             int start = 0;
@@ -150,15 +150,15 @@ namespace Solbevan.Virtual_RDS
             for (int i = 0; i < nrOfPsnMsg; i++)
             {
                 // Text shorter than one page is repeated whole on the first 7 pages.
-                if (inputFileText.Length < 8 && i < 7)//max 6 char in the header and 2 in the message
+                if (inputFileText.Length < Constants.maxPsnStrLen && i < 7)//max 6 char in the header and 2 in the message
                 {
                     psnList[i] = inputFileText.Substring(start, inputFileText.Length);
                 }
                 else
                 {
-                    if (start + 8 <= inputFileText.Length)
+                    if (start + Constants.maxPsnStrLen <= inputFileText.Length)
                     {
-                        psnList[i] = inputFileText.Substring(start, 8);
+                        psnList[i] = inputFileText.Substring(start, Constants.maxPsnStrLen);
                         start += 1;
                     }
                     else

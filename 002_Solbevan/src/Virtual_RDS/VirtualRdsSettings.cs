@@ -161,14 +161,14 @@ namespace Solbevan.Virtual_RDS
                     // Psn_Index and Number_Of_Psn_Msg are kept summing to 50. Changing one sets
                     // the other; the mutual calls stop because the second setter finds the sum
                     // already 50.
-                    if (psnIndex + value == 50)
+                    if (psnIndex + value == Constants.TotPsnRows)
                     {
                         numberOfPsnMsg = value;
                     }
                     else
                     {
                         numberOfPsnMsg = value;
-                        Psn_Index = 50 - value;
+                        Psn_Index = Constants.TotPsnRows - value;
                     }//end if psnIndex
                 }//end if value
             }
@@ -184,14 +184,14 @@ namespace Solbevan.Virtual_RDS
                 // Values below 10 are ignored, which keeps the message count at or below 40.
                 if (value >= 10)
                 {
-                    if (value + numberOfPsnMsg == 50)
+                    if (value + numberOfPsnMsg == Constants.TotPsnRows)
                     {
                         psnIndex = value;
                     }
                     else
                     {
                         psnIndex = value;
-                        Number_Of_Psn_Msg = 50 - value;
+                        Number_Of_Psn_Msg = Constants.TotPsnRows - value;
                     }//end if numberOfPsnMsg
                 }//end if value
             }
