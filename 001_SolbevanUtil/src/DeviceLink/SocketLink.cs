@@ -267,7 +267,7 @@ namespace Solbevan.Util.DeviceLink {
 		/// </summary>
 		private bool IsClient {
 		    get { return this.Client; }
-		    // Handlers are added every time this is set; the shown code sets it only once, in the
+		    // Handlers are added every time this is set; the class sets it only once, in the
 		    // constructor.
 		    set {
 				this.Client = value;

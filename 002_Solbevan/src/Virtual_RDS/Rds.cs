@@ -251,7 +251,7 @@ namespace Solbevan.Virtual_RDS
         //it's called when some data are received from the Link and controls if they are corrupted or not
         private void Link_ReceivedError(object sender, ReceivedErrorEventArgs e)
         {
-            // The error is stored and signalled, but the methods shown here never wait on
+            // The error is stored and signalled, but no method of this class waits on
             // ErrorMsg.
             ErrorMsg.Value = e.ToString();
             ErrorMsg.New.Set();
