@@ -693,13 +693,9 @@ namespace Solbevan.Virtual_RDS
 
         }
 
-        //this is a method to read the input text file that calls the other functions to create the correct data to send 
-        private void ReadTxtAndSendToRDS()
+        //reads the input file of each rds and extracts the fields; false when a file cannot be read
+        private bool ReadSourceFiles()
         {
-            DateTime lastTimer = DateTime.Now;
-            TimeSpan diffTimer;
-
-            //Each time that the task start: Read the input file and extract the fields.
             for (int indexForRdsSend = 0; indexForRdsSend < mainForm.Setting.RDSs_to_send; indexForRdsSend++)
             {
                 // The path is reread from the settings each time, so path changes apply without
@@ -718,7 +714,7 @@ namespace Solbevan.Virtual_RDS
                                      MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 
                     CloseLink();
-                    return;
+                    return false;
                 }
 
                 if (rdstxt[indexForRdsSend].ScrollEngaged)
@@ -726,6 +722,18 @@ namespace Solbevan.Virtual_RDS
                     rdstxt[indexForRdsSend].MakePsn();
                 }
             }
+
+            return true;
+        }
+
+        //this is a method to read the input text file that calls the other functions to create the correct data to send 
+        private void ReadTxtAndSendToRDS()
+        {
+            DateTime lastTimer = DateTime.Now;
+            TimeSpan diffTimer;
+
+            //Each time that the task start: Read the input file and extract the fields.
+            if (!ReadSourceFiles()) return;
 
             // Waking every CloseTimeout (1000 ms) means a Close is noticed within about a second,
             // and text is resent on every wake; files are reread only after Read_Interval ms have
@@ -737,28 +745,7 @@ namespace Solbevan.Virtual_RDS
                 if (diffTimer.TotalMilliseconds >= mainForm.Setting.Read_Interval)
                 {
                     lastTimer = DateTime.Now;
-                    for (int index = 0; index < mainForm.Setting.RDSs_to_send; index++)
-                    {
-                        rdstxt[index].FilePath = mainForm.Setting.SourceFiles[index].Path;
-                        try
-                        {
-                            rdstxt[index].ReadTxtAndCreateStringToSend();
-                        }
-                        catch (Exception exception)
-                        {
-                            string rdsNumber = String.Format(Properties.Resources.RdsFileNotRead_1_msg + "{0}" + Properties.Resources.RdsFileNotRead_2_msg, (index + 1).ToString());
-                            mainForm.Log.Append(rdsNumber + exception.Message, true);
-                            MessageBox.Show(rdsNumber + exception.Message, "ERROR", MessageBoxButtons.OK,
-                                             MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
-
-                            CloseLink();
-                            return;
-                        }
-                        if (rdstxt[index].ScrollEngaged)
-                        {
-                            rdstxt[index].MakePsn();
-                        }
-                    }
+                    if (!ReadSourceFiles()) return;
                 }
 
                 //Send the text to the RDS both reset his time.
